@@ -37,6 +37,7 @@ namespace App.Forms
         public string Website { get; private set; }
         public string AppUrl { get; private set; }
         public string APIUrl { get; private set; }
+        public string SupportUrl { get; private set; }
         public bool ReleaseMode { get; set; } = true;
 
         public AppState()
@@ -55,6 +56,7 @@ namespace App.Forms
             Website = GetParamValue(doc, "website");
             AppUrl = GetParamValue(doc, "app_url");
             APIUrl = GetParamValue(doc, "api_url");
+            SupportUrl = GetParamValue(doc, "support_url");
         }
 
         /// <summary>

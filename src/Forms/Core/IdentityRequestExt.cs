@@ -1,4 +1,3 @@
-using App.Module.CustomerRate.Controllers;
 using TalvoNex.Core.Models.Common.Api;
 
 namespace App.Forms.Core

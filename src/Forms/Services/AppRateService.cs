@@ -85,6 +85,20 @@ namespace App.Forms.Services
         {
             Stat.PromtCount++;
             StatSave();
+
+            var buttons = new[] { RateButtonLabel, RemindButtonLabel, CancelButtonLabel };
+            var answer = await DependencyService.Get<App.Services.DialogService>().ActionSheet(MessageTitle + "\n" + Message, buttons);
+            // Remind Me Later, or closing the sheet, leaves it to the next threshold.
+            if (answer == RateButtonLabel)
+            {
+                OpenBrowser();
+                Stat.Rated = true;
+            }
+            else if (answer == CancelButtonLabel)
+            {
+                Stat.Rated = true;
+            }
+            StatSave();
         }
 
         void OpenBrowser()
@@ -93,6 +107,7 @@ namespace App.Forms.Services
             var appId = string.Empty;
             appId = AppState.Instance.DroidAppId;
             uri = $"https://play.google.com/store/apps/details?id={appId}";
+            Device.OpenUri(new Uri(uri));
         }
 
         /// <summary>

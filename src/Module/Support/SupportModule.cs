@@ -2,7 +2,6 @@ using App.Module.Support.ViewModels;
 using App.Module.Support.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Plugin.InAppBilling;
 using Rg.Plugins.Popup.Extensions;
 
 namespace App.Module.Support

@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Windows.Input;
 using TalvoNex.Core.Models.Form.Page;
-using TalvoNex.Core.Models.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -3,7 +3,6 @@ using Rg.Plugins.Popup.Services;
 using System;
 using System.Windows.Input;
 using TalvoNex.Core.Models.Form.Page;
-using TalvoNex.Core.Models.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -7,7 +7,7 @@ namespace App.Module.Support.Services
 {
     class SupportService : App.Module.Base.Services.BaseService
     {
-        private readonly string _serverUrl = "https://helpdesk.example/";
+        private readonly string _serverUrl = App.Forms.AppState.Instance.SupportUrl;
 
         public bool Send(SupportRequest request)
         {

@@ -5,8 +5,8 @@ using App.Forms.Auth.Views;
 using App.Module.Base.Services;
 using App.Module.Base.Tools;
 using App.Tools;
-using TamTam.Core.Models.Auth;
-using TamTam.Core.Services;
+using TalvoNex.Core.Models.Auth;
+using TalvoNex.Core.Services;
 using Xamarin.Forms;
 
 namespace App.Module.CustomerRate.Auth.ViewModels

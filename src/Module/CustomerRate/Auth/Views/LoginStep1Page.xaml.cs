@@ -4,8 +4,8 @@ using App.Module.Base.Services;
 using App.Module.Base.UI.Services;
 using App.Module.CustomerRate.Auth.ViewModels;
 using App.Tools;
-using TamTam.Core.Models.Auth;
-using TamTam.Core.Services;
+using TalvoNex.Core.Models.Auth;
+using TalvoNex.Core.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,8 +2,8 @@ using System;
 using System.Timers;
 using App.Module.CustomerRate.Feedback.Models;
 using Newtonsoft.Json;
-using TamTam.Core.Models.AuditMetadata;
-using TamTam.Core.Services.Audit;
+using TalvoNex.Core.Models.AuditMetadata;
+using TalvoNex.Core.Services.Audit;
 using Xamarin.Forms;
 
 namespace App.Module.CustomerRate.Feedback.Services
@@ -65,9 +65,10 @@ namespace App.Module.CustomerRate.Feedback.Services
                     Console.WriteLine("upload started");
                     var request = JsonConvert.DeserializeObject<CreateAuditRequest>(item.Data);
                     success = SendToCloud(request);
-                    // The row is deleted after every send attempt that does not throw, including
-                    // when the upload reports failure.
-                    databaseService.Delete(item.Id);
+                    // The row is deleted only after a successful upload; a failed one stays queued
+                    // for the next pass.
+                    if (success)
+                        databaseService.Delete(item.Id);
                     Console.WriteLine("upload completed");
                 }
                 catch (Exception ex)

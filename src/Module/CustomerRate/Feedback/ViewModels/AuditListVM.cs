@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using App.Forms;
-using TamTam.Core.Models.AuditMetadata;
-using TamTam.Core.Models.AuditMetadata.Api;
-using TamTam.Core.Models.Common;
-using TamTam.Core.Models.Report.Api;
-using TamTam.Core.Services.Audit;
+using TalvoNex.Core.Models.AuditMetadata;
+using TalvoNex.Core.Models.AuditMetadata.Api;
+using TalvoNex.Core.Models.Common;
+using TalvoNex.Core.Services.Audit;
 using Xamarin.Forms;
 
 namespace App.Module.CustomerRate.Feedback.ViewModels

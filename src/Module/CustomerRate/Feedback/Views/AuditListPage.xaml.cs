@@ -2,7 +2,7 @@ using System;
 using App.Forms.Core;
 using App.Module.Base.Services;
 using App.Module.CustomerRate.Feedback.ViewModels;
-using TamTam.Core.Models.AuditMetadata;
+using TalvoNex.Core.Models.AuditMetadata;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using App.Forms.Audit.ViewModels;
 using App.Forms.Audit.Views;
-using App.Forms.ViewModels;
 using App.Forms.Views;
 
 using App.Module.Base.Services;

@@ -38,7 +38,7 @@ namespace App.Module.CustomerRate.Settings.ViewModels
         /// </summary>
         async Task OnSelectLocation()
         {
-            await Navigation.PushAsync(new Views.Location.LocationListPage());
+            await Navigation.PushAsync(new CustomerRate.Views.Location.LocationListPage());
         }
 
         async Task OnSupport()

@@ -2,7 +2,7 @@ using App.Forms;
 using App.Module.CustomerRate.Views.Forms;
 using System;
 using System.Windows.Input;
-using TamTam.Core.Models.Form;
+using TalvoNex.Core.Models.Form;
 using Xamarin.Forms;
 
 namespace App.Module.CustomerRate.ViewModels.Forms

@@ -1,5 +1,5 @@
 using System.Windows.Input;
-using TamTam.Core.Models.Form;
+using TalvoNex.Core.Models.Form;
 using Xamarin.Forms;
 
 namespace App.Module.CustomerRate.ViewModels.Forms

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using App.Module.Support;
-using TamTam.Core.Models.FormMetadata;
-using TamTam.Core.Services.Form;
+using TalvoNex.Core.Models.FormMetadata;
+using TalvoNex.Core.Services.Form;
 using Xamarin.Forms;
 
 namespace App.Module.CustomerRate.ViewModels.Forms
@@ -14,7 +14,7 @@ namespace App.Module.CustomerRate.ViewModels.Forms
 		public bool IsAdVisible { get { return true; } }
 		public bool IsSupportVisible { get { return true; } }
 
-		public global::TamTam.Core.Models.Location.LocationModel Location { get; set; }
+		public global::TalvoNex.Core.Models.Location.LocationModel Location { get; set; }
 
 		public ICommand OnLoadDataCommand { get; }
 		public ICommand OnAddCommand { get; }

@@ -2,8 +2,8 @@ using App.Forms;
 using App.Module.CustomerRate.Views.Forms;
 using System;
 using System.Windows.Input;
-using TamTam.Core.Models.AuditMetadata;
-using TamTam.Core.Models.Form;
+using TalvoNex.Core.Models.AuditMetadata;
+using TalvoNex.Core.Models.Form;
 using Xamarin.Forms;
 
 namespace App.Module.CustomerRate.ViewModels.Forms

@@ -6,9 +6,9 @@ using System.Windows.Input;
 using Acr.UserDialogs;
 using App.Forms;
 using App.Forms.Core;
-using TamTam.Core.Models.Location;
-using TamTam.Core.Models.Location.Api;
-using TamTam.Core.Services;
+using TalvoNex.Core.Models.Location;
+using TalvoNex.Core.Models.Location.Api;
+using TalvoNex.Core.Services.Location;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -65,7 +65,7 @@ namespace App.Module.CustomerRate.ViewModels.Location
 				var companyId = CustomerRateState.Instance.CompanyId;
 				var request = new EditLocationRequest
 				{
-					Identity = new global::TamTam.Core.Models.Common.Api.IdentityRequest
+					Identity = new global::TalvoNex.Core.Models.Common.Api.IdentityRequest
 					{
 						CompanyId = companyId
 					},

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using TalvoNex.Core.Models.Form.Page;
+
+namespace TalvoNex.Core.Models.Form
+{
+    /// <summary>
+    /// One survey form as the API returns it: its pages, sorted by Order.
+    /// </summary>
+    public class FormModel
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public List<PageModel> Pages { get; set; } = new List<PageModel>();
+    }
+}

@@ -1,0 +1,8 @@
+namespace TalvoNex.Core.Models
+{
+    public enum PlatformType
+    {
+        None,
+        Backoffice
+    }
+}

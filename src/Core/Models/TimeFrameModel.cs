@@ -1,0 +1,19 @@
+using System;
+
+namespace TalvoNex.Core.Models.Common
+{
+    public enum TimeFrameFilter
+    {
+        All,
+        Custom
+    }
+
+    /// <summary>
+    /// From Start up to, not including, Stop.
+    /// </summary>
+    public class TimeFrameModel
+    {
+        public DateTime Start { get; set; }
+        public DateTime Stop { get; set; }
+    }
+}

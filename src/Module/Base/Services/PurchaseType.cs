@@ -1,0 +1,8 @@
+namespace App.Module.Base.Services
+{
+    public enum PurchaseType
+    {
+        InAppPurchase,
+        Subscription
+    }
+}
