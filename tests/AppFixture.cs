@@ -60,7 +60,7 @@ namespace Tests
             var watch = Stopwatch.StartNew();
             while (!condition())
             {
-                Assert.True(watch.ElapsedMilliseconds < timeout, "Timed out; the screen shows:\n" + Host?.Screen + Host?.Dialog);
+                Assert.True(watch.ElapsedMilliseconds < timeout, "Timed out; the screen shows:\n" + Host?.Screen + Host?.Dialog + "\n" + Output);
                 Thread.Sleep(20);
             }
         }

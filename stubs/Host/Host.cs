@@ -246,6 +246,7 @@ namespace Stubs
                 _shown?.SendDisappearing();
                 _shown = shown;
                 _cells.Clear();
+                Screen = "";
                 shown?.SendAppearing();
                 if (_queue.Count > 0)
                 {
@@ -270,11 +271,11 @@ namespace Stubs
             {
                 Render(text, controls, content.Content, Names(shown));
             }
+            Controls.Clear();
+            Controls.AddRange(controls);
             if (text.ToString() != Screen)
             {
                 Screen = text.ToString();
-                Controls.Clear();
-                Controls.AddRange(controls);
                 Print(Screen.TrimEnd());
             }
         }
