@@ -23,7 +23,8 @@ namespace Tests
 
         static readonly Process Server;
         public static readonly Host Host;
-        public static readonly StringWriter Output = new StringWriter();
+        static readonly StringWriter Output = new StringWriter();
+        static readonly TextWriter Writer = TextWriter.Synchronized(Output);
         public static readonly string Personal;
 
         static Phone()
@@ -40,7 +41,15 @@ namespace Tests
             Server = Process.Start(new ProcessStartInfo("dotnet", $"run --no-build --project \"{server}\" -- http://127.0.0.1:5080") { RedirectStandardOutput = true });
             AppDomain.CurrentDomain.ProcessExit += (s, e) => Server.Kill(true);
             Until(() => { try { return new HttpClient().GetAsync("http://127.0.0.1:5080/api/support").Result.IsSuccessStatusCode; } catch { return false; } }, 60000);
-            Host = new Host(TextWriter.Synchronized(Output));
+            Host = new Host(Writer);
+        }
+
+        /// <summary>
+        /// All that the host printed so far.
+        /// </summary>
+        public static string Printed
+        {
+            get { lock (Writer) { return Output.ToString(); } }
         }
 
         /// <summary>
@@ -60,7 +69,10 @@ namespace Tests
             var watch = Stopwatch.StartNew();
             while (!condition())
             {
-                Assert.True(watch.ElapsedMilliseconds < timeout, "Timed out; the screen shows:\n" + Host?.Screen + Host?.Dialog + "\n" + Output);
+                if (watch.ElapsedMilliseconds > timeout)
+                {
+                    Assert.Fail("Timed out; the screen shows:\n" + Host?.Screen + Host?.Dialog);
+                }
                 Thread.Sleep(20);
             }
         }

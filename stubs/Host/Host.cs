@@ -119,9 +119,13 @@ namespace Stubs
             }
         }
 
+        /// <summary>
+        /// Returns once the screen shows what the line did at once.
+        /// </summary>
         public void Input(string line)
         {
             Invoke(() => Handle(line.Trim()));
+            Invoke(() => { });
         }
 
         void Handle(string line)
@@ -171,11 +175,15 @@ namespace Stubs
                 case Cell cell when cell.Parent is ListView list:
                     list.NotifyRowTapped(Items(list).IndexOf(cell.BindingContext), cell);
                     break;
-                case View view:
+                case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
                     foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>())
                     {
                         gesture.SendTapped(view);
                     }
+                    break;
+                case Element inner when inner.Parent != null:
+                    // A touch inside a row taps the row.
+                    Tap(inner.Parent);
                     break;
             }
         }
