@@ -53,13 +53,15 @@ namespace Tests
         }
 
         /// <summary>
-        /// Starts the app as the phone's host does; fresh forgets the saved sign-in.
+        /// Starts the app as the phone's host does; fresh forgets the saved sign-in and the uses
+        /// counted for the rate prompt.
         /// </summary>
         public static void Start(bool fresh = true)
         {
             if (fresh)
             {
                 File.Delete(Path.Combine(Personal, "securestorage.xml"));
+                File.Delete(Path.Combine(Personal, "stat.xml"));
             }
             Host.Invoke(() => new FormsApp());
         }
