@@ -341,11 +341,10 @@ namespace Stubs
                 case Label label:
                     Add(text, controls, label, label.Text ?? label.FormattedText?.ToString());
                     return;
-                case Entry entry:
-                    Add(text, controls, entry, $"[entry] {entry.Text}" + (string.IsNullOrEmpty(entry.Text) ? $"({entry.Placeholder})" : ""));
-                    return;
-                case Editor editor:
-                    Add(text, controls, editor, $"[editor] {editor.Text}" + (string.IsNullOrEmpty(editor.Text) ? $"({editor.Placeholder})" : ""));
+                case InputView input:
+                    var shown = input is Entry entry && entry.IsPassword ? new string('*', input.Text?.Length ?? 0) : input.Text;
+                    var placeholder = string.IsNullOrEmpty(input.Text) && !string.IsNullOrEmpty(input.Placeholder) ? $"({input.Placeholder})" : "";
+                    Add(text, controls, input, $"[{input.GetType().Name.ToLowerInvariant()}] {shown}{placeholder}");
                     return;
                 case Button button:
                     Add(text, controls, button, $"[button] {button.Text}");
