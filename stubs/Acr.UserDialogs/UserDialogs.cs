@@ -10,7 +10,6 @@ namespace Acr.UserDialogs
 {
     public enum InputType
     {
-        Default,
         Name
     }
 

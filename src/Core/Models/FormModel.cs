@@ -8,7 +8,6 @@ namespace TalvoNex.Core.Models.Form
     /// </summary>
     public class FormModel
     {
-        public int Id { get; set; }
         public string Name { get; set; }
         public List<PageModel> Pages { get; set; } = new List<PageModel>();
     }

@@ -4,7 +4,6 @@ namespace TalvoNex.Core.Models.Common
 {
     public enum TimeFrameFilter
     {
-        All,
         Custom
     }
 
