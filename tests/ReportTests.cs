@@ -1,7 +1,13 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using App.Forms;
 using App.Module.Base.UI.Services;
+using App.Module.CustomerRate.Feedback.ViewModels;
 using TalvoNex.Core.Models.AuditMetadata;
 using TalvoNex.Core.Models.Auth;
 using TalvoNex.Core.Models.Common.Api;
@@ -89,6 +95,58 @@ namespace Tests
             Phone.See("No feedback for this day.");
             Assert.DoesNotContain("Very Good", Phone.Host.Screen);
             Assert.Contains(DateTime.Now.AddDays(-1).ToString("ddd, dd MMM"), Phone.Host.Screen);
+        }
+
+        [Fact]
+        public void AnEarlierDaysSlowerLoadDoesNotReplaceTheShownDay()
+        {
+            Phone.Start();
+            var today = DateTime.Now.Date;
+            var api = new HttpListener();
+            api.Prefixes.Add("http://127.0.0.1:5081/");
+            api.Start();
+            var answered = 0;
+            // Today's list holds one feedback and comes a second late; tomorrow's comes at once.
+            _ = Task.Run(async () =>
+            {
+                while (api.IsListening)
+                {
+                    var context = await api.GetContextAsync();
+                    _ = Task.Run(async () =>
+                    {
+                        var late = new StreamReader(context.Request.InputStream).ReadToEnd().Contains(today.ToString("yyyy-MM-dd"));
+                        await Task.Delay(late ? 1000 : 0);
+                        context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(late ? "[{\"Id\":1,\"Rate\":5}]" : "[]"));
+                        context.Response.Close();
+                        Interlocked.Increment(ref answered);
+                    });
+                }
+            });
+            var apiUrl = typeof(AppState).GetProperty(nameof(AppState.APIUrl));
+            var url = AppState.Instance.APIUrl;
+            apiUrl.SetValue(AppState.Instance, "http://127.0.0.1:5081/");
+            AuditListVM list = null;
+            try
+            {
+                Phone.Host.Invoke(() =>
+                {
+                    CustomerRateState.Instance.CurrentDate = today;
+                    list = new AuditListVM();
+                    list.OnLoadDataCommand.Execute(null);
+                    list.NextCommand.Execute(null);
+                });
+                Phone.Until(() => answered == 2);
+                Thread.Sleep(500);
+                Phone.Host.Invoke(() => { });
+            }
+            finally
+            {
+                apiUrl.SetValue(AppState.Instance, url);
+                api.Stop();
+            }
+
+            Assert.Equal(today.AddDays(1), list.CurrentDate.Date);
+            Assert.Empty(list.AuditList);
         }
 
         [Fact]

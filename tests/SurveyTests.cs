@@ -117,9 +117,10 @@ namespace Tests
             Phone.Start();
             var db = Queue();
             var form = new FormModel();
-            foreach (var order in new[] { 1, 2, 5 })
+            foreach (var order in new[] { 0, 1, 2, 3, 5, 6 })
             {
-                form.Pages.Add(new PageModel { Order = order, Title = $"Page {order}", Type = PageType.EndPage });
+                // Orders 0, 3 and 6 have a page type with no view: first, between and last.
+                form.Pages.Add(new PageModel { Order = order, Title = $"Page {order}", Type = order % 3 == 0 ? (PageType)9 : PageType.EndPage });
             }
             var navigator = new FormNavigatorVM(JsonConvert.SerializeObject(form)) { LiveMode = true };
             NavigationPage navigation = null;

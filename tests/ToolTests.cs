@@ -1,9 +1,14 @@
+using System;
 using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
 using App.Forms.Services;
 using App.Module.Base.Tools;
 using App.Module.CustomerRate.ViewModels.Forms;
 using App.Module.CustomerRate.Views.Forms;
 using App.Module.UI.Base.Views;
+using App.Services;
 using App.Tools;
 using TalvoNex.Core.Models.Form;
 using Xamarin.Forms;
@@ -35,7 +40,7 @@ namespace Tests
             var stat = new FileStorage().DeSerializeObject<AppRateStat>(StatPath);
             Assert.Equal((51, 1, false), (stat.UsesCount, stat.PromtCount, stat.Rated));
 
-            Phone.Start(fresh: false);
+            StartWithStat(new AppRateStat { UsesCount = 100, PromtCount = 1 });
             Phone.Answer("Rate This App", "Rate It Now");
             Phone.Until(() => Phone.Printed.Contains("[open] https://play.google.com/store/apps/details?id=com.example.feedback"));
             Assert.True(new FileStorage().DeSerializeObject<AppRateStat>(StatPath).Rated);
@@ -50,16 +55,22 @@ namespace Tests
         }
 
         [Fact]
-        public void FaceTapOpensTheSecondStep()
+        public void FaceTapOpensTheSecondStepWithItsScore()
         {
             Phone.Start();
-            Phone.Host.Invoke(() => Application.Current.MainPage = new NavigationPage(new NPSFormStep1Page(new NPSFormStep1VM(new FormModel { Name = "Quick Poll" }))));
-            Phone.See("Quick Poll");
+            var form = new FormModel { Name = "Quick Poll" };
+            foreach (var firstStep in new Func<ContentPage>[] { () => new NPSFormStep1Page(new NPSFormStep1VM(form)), () => new CustomFormStep1Page(new CustomFormStep1VM(form)) })
+            {
+                Phone.Host.Invoke(() => Application.Current.MainPage = new NavigationPage(firstStep()));
+                Phone.See("Quick Poll");
 
-            Phone.Tap("[tap] rateGood");
+                Phone.Tap("[tap] rateGood");
 
-            Phone.See("== Feedback");
-            Assert.Contains("[entry] (Notes)", Phone.Host.Screen);
+                Phone.See("== Feedback");
+                Assert.Contains("[entry] (Notes)", Phone.Host.Screen);
+                var secondStep = Phone.Host.Invoke(() => ((NavigationPage)Application.Current.MainPage).CurrentPage.BindingContext);
+                Assert.Equal(4, (secondStep as NPSFormStep2VM)?.Score ?? ((CustomFormStep2VM)secondStep).Score);
+            }
         }
 
         [Fact]
@@ -92,6 +103,18 @@ namespace Tests
             Assert.False(File.Exists(file));
             Assert.Equal("%PDF", File.ReadAllText(exported));
             Assert.Contains($"[share] Share report: application/pdf file://{exported}", Phone.Printed);
+        }
+
+        [Fact]
+        public async Task IndicatorIsHiddenWhenItsTaskFails()
+        {
+            Phone.Start();
+            var dialogs = new DialogService();
+
+            await Assert.ThrowsAsync<HttpRequestException>(() => dialogs.RunWithIndicator("", Task.FromException<bool>(new HttpRequestException())));
+            Assert.False(UserDialogs.Instance.IsLoading);
+            await Assert.ThrowsAsync<HttpRequestException>(() => dialogs.RunWithIndicator("", Task.FromException(new HttpRequestException())));
+            Assert.False(UserDialogs.Instance.IsLoading);
         }
 
         [Fact]

@@ -43,8 +43,11 @@ namespace App.Forms
         public AppState()
         {
             // Read from settings.xml
-            var stream = ResourceUtils.GetResource("settings.xml");
-            var doc = XDocument.Load(stream);
+            XDocument doc;
+            using (var stream = ResourceUtils.GetResource("settings.xml"))
+            {
+                doc = XDocument.Load(stream);
+            }
             AppName = GetParamValue(doc, "app_name");
             AppKey = GetParamValue(doc, "app_key");
             AppType = GetParamValue(doc, "app_type");

@@ -62,15 +62,20 @@ namespace App.Services
         
         /// <summary>
         /// The task is already running when passed in. The overlay stays visible until it
-        /// completes.
+        /// completes or fails.
         /// </summary>
         public async Task<T> RunWithIndicator<T>(string text, Task<T> action)
         {
             var dialog = Acr.UserDialogs.UserDialogs.Instance;
             dialog.ShowLoading(text);
-            var answer = await action;
-            dialog.HideLoading();
-            return answer;
+            try
+            {
+                return await action;
+            }
+            finally
+            {
+                dialog.HideLoading();
+            }
         }
         
         /// <summary>
@@ -86,8 +91,14 @@ namespace App.Services
         {
             var dialog = Acr.UserDialogs.UserDialogs.Instance;
             dialog.ShowLoading(text);
-            await action;
-            dialog.HideLoading();
+            try
+            {
+                await action;
+            }
+            finally
+            {
+                dialog.HideLoading();
+            }
         }
 
         public Task Info(string text)

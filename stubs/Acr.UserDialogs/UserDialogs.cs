@@ -68,13 +68,20 @@ namespace Acr.UserDialogs
             return null;
         }
 
+        /// <summary>
+        /// Whether the loading overlay is shown: from ShowLoading until HideLoading.
+        /// </summary>
+        public bool IsLoading { get; private set; }
+
         public void ShowLoading(string title = null)
         {
+            IsLoading = true;
             Host.Current.Print("[loading] " + title);
         }
 
         public void HideLoading()
         {
+            IsLoading = false;
         }
 
         public IDisposable Toast(string message)

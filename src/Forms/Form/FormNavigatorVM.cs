@@ -44,8 +44,8 @@ namespace App.Forms.Form
 
         /// <summary>
         /// A null current page means start at the first page. Otherwise returns the first page in
-        /// list order whose Order is higher, so Pages must be sorted. For example, with orders 1,
-        /// 2, 5, the page after 2 is 5. Returns null after the last page.
+        /// list order whose Order is higher and whose type has a view, so Pages must be sorted. For
+        /// example, with orders 1, 2, 5, the page after 2 is 5. Returns null after the last page.
         /// </summary>
         private PageModel GetNextPage(PageModel currentPageModel)
         {
@@ -56,7 +56,7 @@ namespace App.Forms.Form
             PageModel nextPage = null;
             foreach (var page in this.FormModel.Pages)
             {
-                if (page.Order > currentPageModel.Order)
+                if (page.Order > currentPageModel.Order && Enum.IsDefined(typeof(PageType), page.Type))
                 {
                     nextPage = page;
                     break;
@@ -67,13 +67,18 @@ namespace App.Forms.Form
 
         /// <summary>
         /// Navigation must be set first. The previous page is removed so the stack keeps one survey
-        /// page. Page types with no view are skipped.
+        /// page. Page types with no view are skipped: the next page with a view is shown instead.
         /// </summary>
         public void PushPage(PageModel pageModel)
         {
             var uiPage = GetUIPage(pageModel);
             if (uiPage == null)
             {
+                var nextPageModel = GetNextPage(pageModel);
+                if (nextPageModel != null)
+                {
+                    PushPage(nextPageModel);
+                }
                 return;
             }
             var vm = uiPage.BindingContext as IPageVM;

@@ -44,13 +44,13 @@ namespace App.Forms.Services
             var uses = UsesUntilPrompt;
             if (Stat.PromtCount > 0)
             {
-                uses = UsesUntilPrompt * Stat.PromtCount;
+                uses = UsesUntilPrompt * (Stat.PromtCount + 1);
             }
 
             var days = DaysUntilPrompt;
             if (Stat.PromtCount > 0)
             {
-                days = DaysUntilPrompt * Stat.PromtCount;
+                days = DaysUntilPrompt * (Stat.PromtCount + 1);
             }
 
             // Either limit alone is enough; the uses check goes first so only one prompt is

@@ -37,12 +37,12 @@ namespace App.Module.Base.Tools
                     mimetype = "image/png";
                     break;
                 default:
-                    mimetype = "application/octetstream";
+                    mimetype = "application/octet-stream";
                     break;
             }
 
             var externalCacheDir = _context.ExternalCacheDir.Path;
-            var newFile = Path.Combine(externalCacheDir, "audit.pdf");
+            var newFile = Path.Combine(externalCacheDir, "audit" + ext);
             // File.Move throws when the target exists, so an earlier export at the same path is
             // removed first.
             if (File.Exists(newFile))

@@ -89,6 +89,11 @@ namespace App.Module.CustomerRate.Feedback.ViewModels
 			else
 				audits = await Task.Run(() => _auditMetadataService.All(request));
 
+			// A load for a day that is no longer shown (Next or Back was tapped meanwhile) is
+			// dropped, so a slower earlier load cannot replace the shown day's list.
+			if (request.TimeFrameModel.Start != CurrentDate.Date)
+				return;
+
 			// The refresh flag is cleared before the new list is published.
 			IsRefreshing = false;
 			AuditList = audits;

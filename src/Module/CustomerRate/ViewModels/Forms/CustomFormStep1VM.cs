@@ -27,7 +27,7 @@ namespace App.Module.CustomerRate.ViewModels.Forms
             // The parameter must be convertible to an integer, otherwise this throws and no page
             // is pushed.
             var score = Convert.ToInt32(obj);
-            var vm = new CustomFormStep2VM(Form);
+            var vm = new CustomFormStep2VM(Form) { Score = score };
             var page = new CustomFormStep2Page(vm);
             // The push is fire-and-forget; failures are not observed here.
             _ = Navigation.PushAsync(page);

@@ -11,6 +11,7 @@ namespace App.Module.CustomerRate.ViewModels.Forms
     {
         public ICommand OnNextCommand { get; }
         public FormModel Form { get; set; }
+        public int Score { get; set; }
         public string Name { get; set; }
         public string Phone { get; set; }
         public string Email { get; set; }

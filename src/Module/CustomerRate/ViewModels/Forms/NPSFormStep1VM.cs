@@ -27,7 +27,7 @@ namespace App.Module.CustomerRate.ViewModels.Forms
             // The command parameter must convert to an integer; a value that cannot be converted
             // throws here, before navigation.
             var score = Convert.ToInt32(obj);
-            var vm = new NPSFormStep2VM(Form);
+            var vm = new NPSFormStep2VM(Form) { Score = score };
             var page = new NPSFormStep2Page(vm);
             // Navigation is started without awaiting, so the command returns before the push
             // completes.

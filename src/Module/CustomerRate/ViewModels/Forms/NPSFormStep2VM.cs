@@ -10,12 +10,14 @@ namespace App.Module.CustomerRate.ViewModels.Forms
         public ICommand OnNextCommand { get; }
 
         public bool LiveMode { get; set; }
+        public int Score { get; set; }
         public string Name { get; set; }
         public string Phone { get; set; }
         public string Email { get; set; }
         public string Notes { get; set; }
         /// <summary>
-        /// Holds the contact details collected on the second step of the NPS flow.
+        /// Holds the first step's score and the contact details collected on the second step of the
+        /// NPS flow.
         /// </summary>
         public NPSFormStep2VM(FormModel form)
         {
