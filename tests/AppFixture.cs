@@ -64,6 +64,8 @@ namespace Tests
                 File.Delete(Path.Combine(Personal, "stat.xml"));
             }
             Host.Invoke(() => new FormsApp());
+            // Returns once the screen shows the new app, not the last test's.
+            Host.Invoke(() => { });
         }
 
         public static void Until(Func<bool> condition, int timeout = 15000)

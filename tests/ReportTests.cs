@@ -155,6 +155,7 @@ namespace Tests
             SignInWithFeedback(4);
             Phone.See("Total");
             Phone.Tap("Good");
+            Phone.See("== Feedbacks");
             Phone.See("[image] rate_good.png");
             Phone.Tap("[image] rate_good.png");
 
