@@ -65,7 +65,7 @@ namespace Tests
             }
             Host.Invoke(() => new FormsApp());
             // Returns once the screen shows the new app, not the last test's.
-            Host.Invoke(() => { });
+            Host.Invoke(Host.Refresh);
         }
 
         public static void Until(Func<bool> condition, int timeout = 15000)

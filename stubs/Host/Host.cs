@@ -125,7 +125,7 @@ namespace Stubs
         public void Input(string line)
         {
             Invoke(() => Handle(line.Trim()));
-            Invoke(() => { });
+            Invoke(Refresh);
         }
 
         void Handle(string line)
@@ -228,15 +228,24 @@ namespace Stubs
                 }
                 if (_queue.Count == 0)
                 {
-                    try
-                    {
-                        Refresh();
-                    }
-                    catch (Exception e)
-                    {
-                        Print("[error] " + e);
-                    }
+                    Refresh();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Brings the screen up to date on the main thread; what the app throws meanwhile is
+        /// printed.
+        /// </summary>
+        public void Refresh()
+        {
+            try
+            {
+                Show();
+            }
+            catch (Exception e)
+            {
+                Print("[error] " + e);
             }
         }
 
@@ -244,7 +253,7 @@ namespace Stubs
         /// Sends Appearing/Disappearing when the shown page changed and prints the screen when it
         /// looks different.
         /// </summary>
-        void Refresh()
+        void Show()
         {
             var chain = Chain(Application.Current?.MainPage).ToList();
             var popups = PopupNavigation.Instance.PopupStack;
