@@ -41,9 +41,8 @@ namespace App.Services
 
         public async Task NoConnectionAlert(Action retry)
         {
-            // cancel is true when the user taps Retry, so retry runs on Retry.
-            var cancel = await Acr.UserDialogs.UserDialogs.Instance.ConfirmAsync("Active internet connection is required", "Alert", "Retry", "Cancel");
-            if (cancel)
+            var retryTapped = await Acr.UserDialogs.UserDialogs.Instance.ConfirmAsync("Active internet connection is required", "Alert", "Retry", "Cancel");
+            if (retryTapped)
             {
                 retry?.Invoke();
             }

@@ -125,7 +125,7 @@ namespace App.Forms.Form
             {
                 // It's the finish
                 AddForSync(this.FormModel);
-                // Reset survey to initial werstion
+                // Reset survey to initial version
                 this.FormModel = JsonConvert.DeserializeObject<FormModel>(_formJson);
 
                 // After saving, the survey restarts at its first page instead of stopping.

@@ -132,12 +132,12 @@ namespace App.Module.Base.Services
                 properties.Add("userid", AppState.Instance.CurrentUser?.Id.ToString());
             }
 
-            #region Track AppInsignts Event
+            #region Track AppInsights Event
             if (eventProperties != null)
             {
-                foreach (var key in eventProperties)
+                foreach (var property in eventProperties)
                 {
-                    properties.Add(key.Key, key.Value);
+                    properties.Add(property.Key, property.Value);
                 }
             }
 
@@ -164,8 +164,8 @@ namespace App.Module.Base.Services
             var objectName = view.GetType().ToString();
             if (objectName.Contains("."))
             {
-                var range = objectName.LastIndexOf('.') + 1;
-                objectName = objectName.Remove(0, range);
+                var nameStart = objectName.LastIndexOf('.') + 1;
+                objectName = objectName.Remove(0, nameStart);
             }
 
             var properties = new Dictionary<string, string>
