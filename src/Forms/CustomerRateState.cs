@@ -16,9 +16,7 @@ namespace App.Forms
 
         public static PlatformType GetPlatform()
         {
-            PlatformType platformType = PlatformType.None;
-            platformType = PlatformType.Backoffice;
-            return platformType;
+            return PlatformType.Backoffice;
         }
 
         public static CustomerRateState Instance

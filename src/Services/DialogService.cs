@@ -82,8 +82,7 @@ namespace App.Services
         /// </summary>
         public async Task<T> RunWithIndicator<T>(string text, Func<T> action)
         {
-            var answer = await  RunWithIndicator<T>(text, Task.Run(() => action.Invoke()));
-            return answer;
+            return await RunWithIndicator(text, Task.Run(action));
         }
 
         public async Task RunWithIndicator(string text, Task action)

@@ -103,10 +103,8 @@ namespace App.Forms.Services
 
         void OpenBrowser()
         {
-            var uri = string.Empty;
-            var appId = string.Empty;
-            appId = AppState.Instance.DroidAppId;
-            uri = $"https://play.google.com/store/apps/details?id={appId}";
+            var appId = AppState.Instance.DroidAppId;
+            var uri = $"https://play.google.com/store/apps/details?id={appId}";
             Device.OpenUri(new Uri(uri));
         }
 

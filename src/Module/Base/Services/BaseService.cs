@@ -40,8 +40,7 @@ namespace App.Module.Base.Services
                     responseTask.Wait();
                     if (responseTask.Result.IsSuccessStatusCode)
                     {
-                        var content1 = responseTask.Result.Content;
-                        actionResult = content1.ReadAsStringAsync().Result;
+                        actionResult = responseTask.Result.Content.ReadAsStringAsync().Result;
                     }
                 }
             }

@@ -45,7 +45,7 @@ namespace App.Module.Base.Tools
         {
             var folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             var file = Path.Combine(folder, "deviceinfo.xml");
-            new FileStorage().SerializeObject<DeviceInfo>(info, file);
+            new FileStorage().SerializeObject(info, file);
         }
 
         /// <summary>

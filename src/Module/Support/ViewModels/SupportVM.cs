@@ -11,7 +11,7 @@ namespace App.Module.Support.ViewModels
 {
     public class SupportVM: BaseViewModel
     {
-        public string WindowTitle { get; set; } = ("Support Form");
+        public string WindowTitle { get; set; } = "Support Form";
         public SupportModel Model { get; set; }
         public ICommand OnSendCommand { get; }
 

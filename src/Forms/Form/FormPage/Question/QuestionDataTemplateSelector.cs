@@ -50,7 +50,7 @@ namespace App.Forms.Form.FormPage.Question
 
             var template = new DataTemplate(() =>
             {
-                var view = GetQuestionView(vm, question) as ContentView;
+                var view = GetQuestionView(vm, question);
 
                 return new ViewCell { View = view };
             });

@@ -85,7 +85,7 @@ namespace App.Module.CustomerRate.Feedback.ViewModels
 
 			List<AuditMetadataModel> audits;
 			if (showIndicator)
-				audits = await DialogService.RunWithIndicator<List<AuditMetadataModel>>("", () => _auditMetadataService.All(request));
+				audits = await DialogService.RunWithIndicator("", () => _auditMetadataService.All(request));
 			else
 				audits = await Task.Run(() => _auditMetadataService.All(request));
 

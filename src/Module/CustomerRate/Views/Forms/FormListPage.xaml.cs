@@ -49,8 +49,7 @@ namespace App.Module.CustomerRate.Views.Forms {
 
             vm.Navigation = Navigation;
             // The definition needs at least one page; an empty Pages list throws.
-            var p = vm.FormModel.Pages[0];
-            vm.PushPage(p);
+            vm.PushPage(vm.FormModel.Pages[0]);
         }
     }
 }

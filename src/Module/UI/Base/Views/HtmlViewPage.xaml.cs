@@ -33,8 +33,7 @@ namespace App.Module.UI.Base.Views
             HtmlWebViewSource webViewSource = new HtmlWebViewSource();
             using (var reader = new StreamReader(ResourceUtils.GetResource(resourceName)))
             {
-                var htmlText = reader.ReadToEnd();
-                webViewSource.Html = htmlText;
+                webViewSource.Html = reader.ReadToEnd();
             }
             webView.Source = webViewSource;
         }
