@@ -41,17 +41,9 @@ namespace App.Forms.Services
                 return;
             }
 
-            var uses = UsesUntilPrompt;
-            if (Stat.PromtCount > 0)
-            {
-                uses = UsesUntilPrompt * (Stat.PromtCount + 1);
-            }
-
-            var days = DaysUntilPrompt;
-            if (Stat.PromtCount > 0)
-            {
-                days = DaysUntilPrompt * (Stat.PromtCount + 1);
-            }
+            // Each earlier prompt raises both thresholds by one more step.
+            var uses = UsesUntilPrompt * (Stat.PromtCount + 1);
+            var days = DaysUntilPrompt * (Stat.PromtCount + 1);
 
             // Either limit alone is enough; the uses check goes first so only one prompt is
             // counted per call.
